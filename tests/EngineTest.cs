@@ -40,10 +40,22 @@ public abstract class EngineTest : IDisposable
 		for (int i = 0; i < count; i++) Engine.Frame(seconds);
 	}
 
-	protected static GameObject Make(string name, Transform parent = null)
+	protected static GameObject Make(string name, Transform parent = null, float x = 0, float y = 0)
 	{
-		var g = new GameObject(name);
-		if (parent != null) g.transform.SetParent(parent);
-		return g;
+		return Level.Make(name, parent, x, y);
+	}
+
+	/// <summary>Loads the example's level scene and runs its first frame.</summary>
+	protected static void PlayLevel(int level)
+	{
+		Load("level_" + level, () => Level.Build(level));
+		Engine.Frame();
+	}
+
+	protected static T Get<T>(string objectName) { return GameObject.Find(objectName).GetComponent<T>(); }
+
+	protected static bool Played(string objectName, string clipName)
+	{
+		return Get<AudioSource>(objectName).played.Exists(c => c != null && c.name == clipName);
 	}
 }
