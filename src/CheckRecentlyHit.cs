@@ -10,7 +10,8 @@ public class CheckRecentlyHit : MonoBehaviour {
 		
 	}
     /// <summary>
-    /// Reports whether a hit is allowed now. While hits are blocked, this restarts the cooldown.
+    /// Reports whether a hit is allowed now, and blocks the hits that follow. While hits are
+    /// blocked, this restarts the cooldown.
     /// </summary>
     public bool checkHit()
     {
@@ -18,7 +19,7 @@ public class CheckRecentlyHit : MonoBehaviour {
         bool result = canHit;
         if (!canHit)
             timer = 0;
-        
+        canHit = false;
         
         return result;
 

@@ -45,10 +45,14 @@ public abstract class EngineTest : IDisposable
 		return Level.Make(name, parent, x, y);
 	}
 
-	/// <summary>Loads the example's level scene and runs its first frame.</summary>
-	protected static void PlayLevel(int level)
+	/// <summary>Loads the example's level scene, with any further pieces, and runs its first frame.</summary>
+	protected static void PlayLevel(int level, Action pieces = null)
 	{
-		Load("level_" + level, () => Level.Build(level));
+		Load("level_" + level, () =>
+		{
+			Level.Build(level);
+			pieces?.Invoke();
+		});
 		Engine.Frame();
 	}
 
