@@ -33,10 +33,10 @@ public class PerformanceMonitor : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		if (Application.targetFrameRate != -1) {
-			targetLatency = 1 / Application.targetFrameRate;
+			targetLatency = 1f / Application.targetFrameRate;
 		}
 	
-		if (Time.deltaTime < targetLatency) { //We are behind where we want to be
+		if (Time.deltaTime > targetLatency) { //We are behind where we want to be
 			droppedFrames++;
 		} else {
 			// Each good frame takes back three slow frames, so occasional spikes never add up to
