@@ -15,6 +15,12 @@ public abstract class EngineTest : IDisposable
 
 	protected EngineTest()
 	{
+		Restart();
+	}
+
+	/// <summary>Quits and starts the game again: only what was saved in the save folder is left.</summary>
+	protected void Restart()
+	{
 		Engine.Reset();
 		Application.persistentDataPath = dataPath;
 		SceneManager.sceneCountInBuildSettings = 93;

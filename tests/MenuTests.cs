@@ -37,8 +37,7 @@ public class MenuTests : EngineTest
 		Engine.Click("Close");
 		Engine.Frame();
 
-		Engine.Reset();
-		Application.persistentDataPath = dataPath;
+		Restart();
 		Load("MainMenu", () => { settings = Make("Settings").AddComponent<GameSettings>(); VolumeSlider(); });
 		Engine.Frame();
 		Assert.Equal(0.7f, AudioListener.volume);
@@ -60,8 +59,7 @@ public class MenuTests : EngineTest
 		Get<Slider>("VolumeSlider").value = 0.9f;
 		GameObject.Find("VolumeSlider").SetActive(false);
 		PlayerPrefs.SetFloat("volume", 0);
-		Engine.Reset();
-		Application.persistentDataPath = dataPath;
+		Restart();
 		Assert.Equal(0.9f, PlayerPrefs.GetFloat("volume"));
 	}
 

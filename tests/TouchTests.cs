@@ -84,8 +84,7 @@ public class TouchTests : EngineTest
 		for (int i = 0; i < 20; i++) Background.OnScroll(new PointerEventData { scrollDelta = new Vector2(0, -1) });
 		Assert.Equal(1000, Cam.orthographicSize);
 
-		Engine.Reset();
-		Application.persistentDataPath = dataPath;
+		Restart();
 		Screen.width = 2560;
 		PlayLevel(1);
 		for (int i = 0; i < 20; i++) Background.OnScroll(new PointerEventData { scrollDelta = new Vector2(0, -1) });
