@@ -19,7 +19,7 @@ namespace UnityEngine
 		static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
 		static bool loading;
 
-		public static int FrameCount { get; private set; }
+		internal static int FrameCount { get; private set; }
 		public static bool QuitAsked { get; internal set; }
 
 		/// <summary>Takes every object out of play and puts the engine's state back as at startup.</summary>
