@@ -21,7 +21,7 @@ public class PerformanceMonitor : MonoBehaviour {
 	
 	// Use this for initialization
 	void Start () {
-		targetLatency = 0;
+		targetLatency = 1f / defaultFrameRate;
 		droppedFrames = 0;
 	
 		antiAliasing = Camera.main.GetComponent<Antialiasing> ();

@@ -19,7 +19,7 @@ public class displayOptionsMenu : MonoBehaviour {
 
     public void showMenu()
     {
-        optionMenu = !optionMenu;
+        optionMenu = !menu.activeSelf;
         menu.SetActive(optionMenu);
     }
 }

@@ -52,13 +52,13 @@ public class loadLevel : MonoBehaviour
     // Proceed to the level after the current one
     public void nextLevel()
     {
-        // Past maxLevel no scene is loaded, but currentLevel is still incremented.
+        // Past maxLevel no scene is loaded and currentLevel stays.
         if (PlayerData.reference.currentLevel < maxLevel)
         {
             int nextLevel = PlayerData.reference.currentLevel + 1;
             SceneManager.LoadScene("level_" + nextLevel);
+            PlayerData.reference.currentLevel++;
         } 
-        PlayerData.reference.currentLevel++;
         
     }
 

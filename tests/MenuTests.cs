@@ -11,13 +11,24 @@ public class MenuTests : EngineTest
 	public void TheOptionsMenuStartsHiddenAndTheButtonFlipsIt()
 	{
 		displayOptionsMenu button = null;
-		Load("level_1", () => (button = Make("OptionsButton").AddComponent<displayOptionsMenu>()).menu = Make("optionMenu"));
+		Load("level_1", () =>
+		{
+			(button = Make("OptionsButton").AddComponent<displayOptionsMenu>()).menu = Make("optionMenu");
+			Make("background").AddComponent<panZoomHandler>();
+		});
 		Engine.Frame();
 		Assert.False(button.menu.activeSelf);
 		button.showMenu();
 		Assert.True(button.menu.activeSelf);
 		button.showMenu();
 		Assert.False(button.menu.activeSelf);
+
+		// The back key closes the menu behind the button's back; the next press opens it again.
+		button.showMenu();
+		Level.Hold(KeyCode.Escape, 1);
+		Assert.False(button.menu.activeSelf);
+		button.showMenu();
+		Assert.True(button.menu.activeSelf);
 	}
 
 	[Fact]
@@ -234,6 +245,24 @@ public class MenuTests : EngineTest
 		Engine.Frame(0.05f);
 		Assert.False(antialiasing.enabled);
 		Frames(20, 0.01f);
+		Assert.False(antialiasing.enabled);
+	}
+
+	[Fact]
+	public void WithoutALimiterFramesAreMeasuredAgainstThirtyPerSecond()
+	{
+		Load("level_1", () =>
+		{
+			GameObject camera = Make("Main Camera");
+			camera.tag = "MainCamera";
+			camera.AddComponent<Camera>();
+			camera.AddComponent<Antialiasing>();
+			camera.AddComponent<PerformanceMonitor>();
+		});
+		Antialiasing antialiasing = Get<Antialiasing>("Main Camera");
+		Frames(30, 0.001f);
+		Assert.True(antialiasing.enabled);
+		Frames(30, 0.05f);
 		Assert.False(antialiasing.enabled);
 	}
 }

@@ -60,6 +60,7 @@ public class NavigationTests : EngineTest
 
 		BuildLevel(90).nextLevel();
 		Assert.Equal("level_90", Scene);
+		Assert.Equal(90, PlayerData.reference.currentLevel);
 	}
 
 	[Fact]
