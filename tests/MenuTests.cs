@@ -224,8 +224,8 @@ public class MenuTests : EngineTest
 		Assert.Equal("MainMenu", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
 	}
 
-	[Fact]
-	public void SlowFramesPileUpUntilAntialiasingGoesOffForGood()
+	/// <summary>A level whose main camera has antialiasing and the performance monitor, with or without the frame limiter.</summary>
+	static Antialiasing BuildCamera(bool limiter)
 	{
 		Load("level_1", () =>
 		{
@@ -233,10 +233,16 @@ public class MenuTests : EngineTest
 			camera.tag = "MainCamera";
 			camera.AddComponent<Camera>();
 			camera.AddComponent<Antialiasing>();
-			camera.AddComponent<FPSLimiter>();
+			if (limiter) camera.AddComponent<FPSLimiter>();
 			camera.AddComponent<PerformanceMonitor>();
 		});
-		Antialiasing antialiasing = Get<Antialiasing>("Main Camera");
+		return Get<Antialiasing>("Main Camera");
+	}
+
+	[Fact]
+	public void SlowFramesPileUpUntilAntialiasingGoesOffForGood()
+	{
+		Antialiasing antialiasing = BuildCamera(true);
 		Frames(29, 0.05f);
 		Assert.Equal(60, Application.targetFrameRate);
 		Engine.Frame(0.01f);
@@ -251,15 +257,7 @@ public class MenuTests : EngineTest
 	[Fact]
 	public void WithoutALimiterFramesAreMeasuredAgainstThirtyPerSecond()
 	{
-		Load("level_1", () =>
-		{
-			GameObject camera = Make("Main Camera");
-			camera.tag = "MainCamera";
-			camera.AddComponent<Camera>();
-			camera.AddComponent<Antialiasing>();
-			camera.AddComponent<PerformanceMonitor>();
-		});
-		Antialiasing antialiasing = Get<Antialiasing>("Main Camera");
+		Antialiasing antialiasing = BuildCamera(false);
 		Frames(30, 0.001f);
 		Assert.True(antialiasing.enabled);
 		Frames(30, 0.05f);
