@@ -16,14 +16,13 @@ public class Credits : MonoBehaviour {
     // Use this for initialization
     void Start ()
     {
-        // The offset is read before the full-screen default is applied, so an empty viewArea
-        // starts scrolling from 0.
-        offset = viewArea.height;
- 
         // A width of 0 means the rect was left unset in the inspector.
         if ( viewArea.width == 0 )  {
             viewArea = new Rect ( 0 , 0 , Screen.width , Screen.height );
         }
+        // The text starts one view height down and scrolls up from the bottom.
+        offset = viewArea.height;
+ 
         // The font size scales with the screen width, for example 48 pixels on a screen 1920 wide.
         style.fontSize = Screen.width / 40;
     }

@@ -23,9 +23,7 @@ public class FeatherCollect : MonoBehaviour
             source.enabled = true;
             source.spatialBlend = 0;
             source.clip = impact;
-            source.PlayOneShot(impact);
             source.Play();
-            source.PlayOneShot(impact);
             print(impact.name);
         }
     }

@@ -6,14 +6,14 @@ public class GameSettings : MonoBehaviour
     public float hSliderValue;
     public bool show;
     /// <summary>
-    /// Computed once when the component is created, so a later window resize does not move the
-    /// settings box.
+    /// Computed once in Start, so a later window resize does not move the settings box.
     /// </summary>
-    int leftAlign = Screen.width/2 - 70;
+    int leftAlign;
 
     // Use this for initialization
     void Start()
     {
+        leftAlign = Screen.width/2 - 70;
         // The 0.3 default here differs from the 0.5 in displaySettings and the 1 in PlayerData, so
         // which default shows depends on who reads first.
         hSliderValue = PlayerPrefs.GetFloat("volume", 0.3f);
@@ -63,6 +63,7 @@ public class GameSettings : MonoBehaviour
     {
         PlayerPrefs.SetFloat("volume", hSliderValue);
         PlayerPrefs.Save();
+        show = false;
     }
 
     public void updateVolume()

@@ -94,6 +94,8 @@ public class WinScreenScore : MonoBehaviour {
         {
             Debug.LogError("high score was negative");
         }
+        timer = 0f;
+        prevTime = 0f;
         timingNow = true;
     }
 }

@@ -23,7 +23,7 @@ public class eggMovement : MonoBehaviour
 	private bool isFirstFrameOfSplat;
 
 	private Vector3 startPos;
-	private float startRot;
+	private Quaternion startRot;
 
 	private float eggFadeTimer;
 
@@ -74,7 +74,7 @@ public class eggMovement : MonoBehaviour
 		// Start position and rotation are captured once, so reset() always returns to where the
 		// egg was at scene load.
 		startPos = GetComponent<RectTransform>().position;
-		startRot = GetComponent<RectTransform>().rotation.z;
+		startRot = GetComponent<RectTransform>().rotation;
 
 		sprRenderer.enabled = false;
 		// This reads gameManager.reference.lives, so gameManager must have run Awake before this
@@ -227,10 +227,10 @@ public class eggMovement : MonoBehaviour
 			// Only roll if we hit Up (top), not Down, Left, or Right
 			if (Input.GetKeyDown(KeyCode.UpArrow))
 			{
-				// The force is applied before the state change. The change makes the body
-				// non-kinematic, so the impulse is there for the first physics step.
-				rBody.AddForce(transform.up * rollForce);
+				// The state change comes first: it makes the body non-kinematic, and a kinematic
+				// body (as after a splat) takes no force.
 				setState(EggState.Rolled);
+				rBody.AddForce(transform.up * rollForce);
 			}
 			break;
 		case EggState.Rolled:
@@ -302,7 +302,7 @@ public class eggMovement : MonoBehaviour
 		health = maxHealth;
 		eggMesh.transform.rotation = Quaternion.identity;
 		transform.position = startPos;
-		gameObject.transform.rotation = Quaternion.Euler(0f, startRot, 0f);
+		gameObject.transform.rotation = startRot;
 		rBody.velocity = Vector2.zero;
 		rBody.angularVelocity = 0f;
 		sprRenderer.enabled = false;

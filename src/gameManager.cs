@@ -94,7 +94,8 @@ public class gameManager : MonoBehaviour
 
 	public void notifyOfEggDeath()
 	{
-		endLevel(false);
+		// Once the last life is lost the egg stays in Splat and calls this every frame.
+		if (lives > 0) endLevel(false);
 	}
 
 	/**

@@ -136,7 +136,7 @@ namespace UnityEngine
 			set { transform.position = new Vector3(value.x, value.y, transform.position.z); }
 		}
 
-		public void AddForce(Vector2 force) { velocity += force * Time.fixedDeltaTime; }
+		public void AddForce(Vector2 force) { if (!isKinematic) velocity += force * Time.fixedDeltaTime; }
 	}
 
 	public class Collider2D : Behaviour { }

@@ -61,6 +61,8 @@ public class LevelTests : EngineTest
 		Assert.Equal(5u, Egg.health);
 		Assert.Equal(new Vector3(-500, -300, 0), Egg.transform.position);
 		Assert.Equal("crack_0_egg_small_1024", Get<MeshRenderer>("eggMesh").material.mainTexture.name);
+		Level.Hold(KeyCode.UpArrow, 1);
+		Assert.Equal(20, Egg.GetComponent<Rigidbody2D>().velocity.magnitude, 2);
 
 		for (int life = 2; life >= 1; life--)
 		{

@@ -47,6 +47,7 @@ public class MenuTests : EngineTest
 		Assert.Equal(0.7f, AudioListener.volume);
 		Engine.Click("Close");
 		Engine.Frame();
+		Assert.False(settings.show);
 
 		Restart();
 		Load("MainMenu", () => { settings = Make("Settings").AddComponent<GameSettings>(); VolumeSlider(); });
@@ -212,7 +213,7 @@ public class MenuTests : EngineTest
 		Load("Credits", () => (credits = Make("Credits").AddComponent<Credits>()).style = new GUIStyle());
 		Frames(60);
 		Assert.Equal(48, credits.style.fontSize);
-		Assert.Equal(-108, GUI.drawn[0].rect.y, 1);
+		Assert.Equal(972, GUI.drawn[0].rect.y, 1);
 		Assert.Contains("THANK YOU FOR PLAYING", GUI.drawn[0].text);
 		Frames(14 * 60);
 		Assert.Equal("Credits", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
