@@ -213,7 +213,7 @@ public class eggMovement : MonoBehaviour
 			restartFade();
 
 			// Instantly zero-out velocity in case of any invalid transaction.
-			rBody.velocity = (Vector2)Vector3.zero;
+			rBody.velocity = Vector2.zero;
 			if (Input.GetKey(KeyCode.LeftArrow))
 			{
 				transform.Rotate(Vector3.back, -turnSpeed * Time.deltaTime);
@@ -373,10 +373,10 @@ public class eggMovement : MonoBehaviour
 			return;
 		}
 
-		// The division is integer division before the cast. With maxHealth 5: health 5 gives 0, 4
+		// The division is integer division. With maxHealth 5: health 5 gives 0, 4
 		// gives 1, 3 and 2 give 2, 1 gives 3, and 0 gives 3. Lower health means a bigger crack
 		// texture index.
-		uint crackNumber = (uint)(3 - (float)(health * 3 / maxHealth));
+		uint crackNumber = 3 - health * 3 / maxHealth;
 		string resPath = "Textures/" + sizeString + "/crack_" + crackNumber + "_egg_" + fileString + "_1024";
 		Texture resource = Resources.Load(resPath, typeof(Texture)) as Texture;
 		meshRenderer.material.mainTexture = resource;
