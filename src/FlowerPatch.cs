@@ -32,10 +32,10 @@ public class FlowerPatch : MonoBehaviour
         {
             flower = flowerCool;
         }
-        // The int overload of Random.Range excludes the upper bound, so num is 0 to 3 and picks
+        // The int overload of Random.Range excludes the upper bound, so layout is 0 to 3 and picks
         // one of four layouts.
-        int num = Random.Range(0, 4);
-        switch (num)
+        int layout = Random.Range(0, 4);
+        switch (layout)
         {
             // Layout 0 places six flowers within about 30 units of the centre.
             case 0:

@@ -20,15 +20,15 @@ public class Glow : MonoBehaviour
     void Start()
     {
         changeDir();
-        int num = Random.Range(0, sprites.Length);
-        GetComponent<SpriteRenderer>().sprite = sprites[num];
+        int randomNumber = Random.Range(0, sprites.Length);
+        GetComponent<SpriteRenderer>().sprite = sprites[randomNumber];
         // A scale of 1 to 1.1 per instance keeps glows from pulsing in step.
         glowRate *= Random.Range(1F, 1.1F);
 
 
         // Each glow registers itself with every DarkFogManager, passing 100 to addLightSource.
-        DarkFogManager[] find = FindObjectsOfType<DarkFogManager>();
-        foreach (DarkFogManager fog in find)
+        DarkFogManager[] fogManagers = FindObjectsOfType<DarkFogManager>();
+        foreach (DarkFogManager fog in fogManagers)
         {
             fog.addLightSource(gameObject, 100);
         }

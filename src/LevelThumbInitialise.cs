@@ -189,10 +189,8 @@ public class LevelThumbInitialise : MonoBehaviour {
         GameObject manager = GameObject.Find("GameManager");
         if (manager != null)
         {
-            int num = manager.GetComponent<gameManager>().level;
-            int a = (num - 1) / 10 + 1;
-
-            return a;
+            int currentLevel = manager.GetComponent<gameManager>().level;
+            return (currentLevel - 1) / 10 + 1;
         }
         else
         {

@@ -66,31 +66,31 @@ public class loadLevel : MonoBehaviour
     {
         PlayerData p = GameObject.Find("UnlockManager").GetComponent<PlayerData>();
         int value = int.MaxValue;
-        string num = string.Empty;
-        string str = string.Empty;
-        // The name is split into digits and the other characters. "boss_3" gives num "3" and str
-        // "boss_".
+        string digits = string.Empty;
+        string prefix = string.Empty;
+        // The name is split into digits and the other characters. "boss_3" gives digits "3" and
+        // prefix "boss_".
         for (int i = 0; i < levelName.Length; i++)
         {
             if (char.IsDigit(levelName[i]))
             {
-                num += levelName[i];
+                digits += levelName[i];
             }
             else
             {
-                str += levelName[i];
+                prefix += levelName[i];
             }
         }
-        if (num.Length > 0)
+        if (digits.Length > 0)
         {
-            value = int.Parse(num);
+            value = int.Parse(digits);
         }
 
         // Load if unlocked: regular levels
         if (p.unlockedLevels >= value &&
-            str == "level_" ||                 
+            prefix == "level_" ||                 
             p.unlockedLevels >= value * 10 &&     // OR Boss Levels
-            str == "boss_")            
+            prefix == "boss_")            
         {                                   
             SceneManager.LoadScene(levelName);
         }
