@@ -20,9 +20,7 @@ public class GlowHaxText : MonoBehaviour
         //fade the text out and hide it once it is fully transparent
         if (GetComponent<Text>().enabled == true) {
             Color currentTrans = GetComponent<Text>().color;
-            // The hide test always uses 5 while the fade uses maxTime; they match only while
-            // maxTime is 5.
-            if (currentTrans.a - (Time.deltaTime / 5) < 0)
+            if (currentTrans.a - (Time.deltaTime / maxTime) < 0)
             {
                 GetComponent<Text>().enabled = false;
             }
